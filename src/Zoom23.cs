@@ -1,0 +1,39 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public partial class Zoom23 : SpotBase
+{
+    public override bool IsBackEnabled { get { return true; } }
+
+    public override void Initialize()
+    {
+        base.Initialize();
+        // With an empty rect list, nothing in this scene responds to a tap.
+        this.tapAres = new IList<Rect>[]
+        {
+            // 0:見てない状態
+            new List<Rect>(),
+        };
+    }
+
+    // 画像のインデックス
+    public override int CurrentImageIndex
+    {
+        get
+        {
+            // Showing this picture sets SeeHint10, the same flag that spot 22 sets.
+            Data.SeeHint10 = true;
+
+            var subImages = new List<int>();
+            switch (CurrentState)
+            {
+
+                // 0:見てない状態
+                default:
+                    CurrentSubImages = subImages;
+                    return 66;
+            }
+        }
+    }
+}
