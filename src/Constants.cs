@@ -14,6 +14,11 @@ public static class Constants
     public const string APPLICATION_ID_ANDROID = "YOUR_ANDROID_PACKAGE_NAME";
     public const string APPLICATION_ID_UWP = "YOUR_UWP_PACKAGE_FAMILY_NAME";
 
+    // パブリッシャーのストアID
+    public const string PUBLISHER_ID_IOS = "YOUR_APP_STORE_DEVELOPER_ID";
+    public const string PUBLISHER_ID_ANDROID = "YOUR_GOOGLE_PLAY_DEVELOPER_NAME";
+    public const string PUBLISHER_ID_UWP = "YOUR_MICROSOFT_STORE_PUBLISHER_NAME";
+
     // ゲームの短縮URL
     public const string APPLICATION_SHORT_URL_IOS = "http://short.example/ios";
     public const string APPLICATION_SHORT_URL_ANDROID = "http://short.example/android";

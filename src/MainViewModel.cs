@@ -649,7 +649,7 @@ public class MainViewModel : ViewModelBase
 	/// Fades the gray-out, frame and text in together to alpha 204. The loop stops at 192, so the
 	/// final 204 is set explicitly. Yes/No buttons replace the close button when showYesNo is true.
 	/// </summary>
-	public IEnumerator ShowingMessage(string japanese, string english, bool showYesNo = false) {
+	public IEnumerator ShowingMessage(string japanese, string english = null, bool showYesNo = false) {
         IsShowBaseUI = false;
 
         var grayout = messageView.GetComponent<RawImage>();

@@ -134,7 +134,7 @@ public class Puzzle9 : PuzzleBase
 								// Puzzle 9 moves the player to a new spot itself instead of
 								// calling Back, since UnlockIterator here is overridden.
 								ViewModels.Main.CurrentPuzzle = 0;
-								ViewModels.Main.MoveSpot(SpotTransform.SpotType.mouseie , SpotTransform.Direction.Front , false);
+								ViewModels.Main.MoveSpot(States.Zoom19 , 0 , false);
 								ViewModels.Main.UpdateMainView();
 								InvokeAnalyticsEvent("puzzle8");
 								Solved(null);

@@ -34,7 +34,7 @@ public class Zoom30 : SpotBase {
 
 			CurrentSubImages = subImages;
 
-			return Data.OpenBlind ? Images.ZOOM77 : Images.ZOOM76;
+			return Data.OpenBlind ? StateImages.Zoom30_A : StateImages.Zoom30;
 		}
 	}
 
@@ -76,12 +76,12 @@ public class Zoom31 : SpotBase {
 			var state = CurrentState;
 
 			if( Data.SolvedPuzzle11 )
-				subImages.Add( Images.ZOOM79) ;
+				subImages.Add( StateImages.Zoom31_A) ;
 
 
 			CurrentSubImages = subImages;
 
-			return Images.ZOOM78;
+			return StateImages.Zoom31;
 		}
 	}
 
@@ -154,7 +154,7 @@ public class Zoom32 : SpotBase {
 			var state = CurrentState;
 			CurrentSubImages = subImages;
 
-			return Images.ZOOM80;
+			return StateImages.Zoom32;
 		}
 	}
 	public override int HintIndex
@@ -195,13 +195,13 @@ public class Zoom33 : SpotBase {
 			// The open-blind overlay takes priority over the raised-switch overlay; only one is
 			// ever added.
 			if( Data.OpenBlind ) // ブラインドが開いた時Hint
-				subImages.Add( Images.ZOOM83) ;
+				subImages.Add( StateImages.Zoom33_B) ;
 			else if( Data.SetSwitch ) // スイッチがあげられた
-				subImages.Add( Images.ZOOM82) ;
+				subImages.Add( StateImages.Zoom33_A) ;
 
 			CurrentSubImages = subImages;
 
-			return Images.ZOOM81;
+			return StateImages.Zoom33;
 		}
 	}
 	public override int HintIndex
@@ -302,7 +302,7 @@ public class Zoom34 : SpotBase {
 			var state = CurrentState;
 			CurrentSubImages = subImages;
 
-			return Images.ZOOM84;
+			return StateImages.Zoom34;
 		}
 	}
 
@@ -338,7 +338,7 @@ public class Zoom35 : SpotBase {
 			var state = CurrentState;
 			CurrentSubImages = subImages;
 
-			return Images.ZOOM85;
+			return StateImages.Zoom35;
 		}
 	}
 
@@ -390,7 +390,7 @@ public class Zoom36 : SpotBase {
 			var state = CurrentState;
 			CurrentSubImages = subImages;
 
-			return Images.ZOOM86;
+			return StateImages.Zoom36;
 		}
 	}
 }
@@ -419,11 +419,11 @@ public class Zoom37 : SpotBase {
 			var state = CurrentState;
 
 			if( Data.SetRus )
-				subImages.Add( Images.ZOOM88) ;
+				subImages.Add( StateImages.Zoom37_A) ;
 
 			CurrentSubImages = subImages;
 
-			return Images.ZOOM87;
+			return StateImages.Zoom37;
 		}
 	}
 
@@ -489,14 +489,14 @@ public class Zoom38 : SpotBase {
 			{
 			case 1://アイテム８入手後
 				if( Data.GetItem8 ) // アイテム入手済み
-					subImages.Add( Images.ZOOM91) ;
+					subImages.Add( StateImages.Zoom38_B) ;
 				CurrentSubImages = subImages;
 				
-				return Images.ZOOM90;
+				return StateImages.Zoom38_A;
 				
 			default:
 				CurrentSubImages = subImages;
-				return Images.ZOOM89;
+				return StateImages.Zoom38;
 			}
 		}
 	}
@@ -562,7 +562,7 @@ public class Zoom39 : SpotBase {
 			var state = CurrentState;
 			CurrentSubImages = subImages;
 			
-			return Images.ZOOM92;
+			return StateImages.Zoom39;
 		}
 	}
 
@@ -613,7 +613,7 @@ public class Zoom40 : SpotBase {
 			var state = CurrentState;
 			CurrentSubImages = subImages;
 
-			return Images.ZOOM93;
+			return StateImages.Zoom40;
 		}
 	}
 	public override int HintIndex
@@ -651,7 +651,7 @@ public class Zoom41 : SpotBase {
 			var state = CurrentState;
 			CurrentSubImages = subImages;
 
-			return Images.ZOOM94;
+			return StateImages.Zoom41;
 		}
 	}
 	public override int HintIndex
