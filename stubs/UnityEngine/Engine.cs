@@ -43,7 +43,8 @@ namespace UnityEngine
         public static List<Exception> Exceptions { get; } = new List<Exception>();
         public static IEnumerable<GameObject> Objects => objects.Where(o => !o.destroyed).ToList();
         public static IEnumerable<GameObject> Roots => Objects.Where(o => o.transform.parent == null);
-        public static bool IsBusy => coroutines.Any(c => !c.done) || invokes.Any() || timedDestroys.Any() || destroyQueue.Any() || pendingScene != null || captures.Any();
+        public static bool IsBusy => coroutines.Any(c => !c.done) || invokes.Any() || timedDestroys.Any() || destroyQueue.Any() || pendingScene != null || captures.Any()
+            || Behaviours().Any(b => !b.started && b.gameObject.awoken);
 
         /// <summary>A fresh start of the player: no objects, time 0, preferences read again from the data folder.</summary>
         public static void Reset()
@@ -70,6 +71,13 @@ namespace UnityEngine
             finally { loading = false; }
             SceneName = name;
             foreach (var root in Roots.ToList()) Awaken(root);
+        }
+
+        /// <summary>Takes an object out of the scene: an asset to clone (a prefab), never started nor unloaded.</summary>
+        public static GameObject Prefab(GameObject go)
+        {
+            foreach (var g in Subtree(go)) objects.Remove(g);
+            return go;
         }
 
         internal static void RequestScene(string name) => pendingScene = name;
