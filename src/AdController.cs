@@ -63,6 +63,7 @@ public class AdController : MonoBehaviour
             DontDestroyOnLoad(gameObject);
             CreateAdMobRequest();
             RequestAdMobBanner();
+            RequestAdMobInterstitial();
         }
         else
         {
@@ -415,7 +416,7 @@ public class AdController : MonoBehaviour
 
     public bool IsAdfurilyNativeMoviePrepared { get { return _IsAdfurilyNativeMoviePrepared; } }
     public bool IsAdfurilyNativeMoviePlaying { get { return _IsAdfurilyNativeMoviePlaying; } }
-    public bool IsAdfurilyNativeMovieShowing { get { return true; } }
+    public bool IsAdfurilyNativeMovieShowing { get { return _IsAdfurilyNativeMovieShowing; } }
     public bool IsAdfurilyNativeMoviePaused { get; private set; }
 
     public void SetAdfurilyNativeMoviePause(bool value)
