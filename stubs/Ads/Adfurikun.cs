@@ -89,14 +89,32 @@ public abstract class AdfurikunMovieUtility : MonoBehaviour
         Report(successStatus, $"{AppId}-{loads}");
     }
 
-    protected bool Play(string kind)
+    /// <summary>
+    /// The movie comes up a moment after the call, holds the app while it plays, and the reports reach
+    /// the game on the frame after it closes.
+    /// </summary>
+    protected bool Play(string kind, object reward, object close, object failed, object loaded)
     {
-        if (!prepared) return false;
+        if (!prepared)
+        {
+            Report(failed, "not prepared");
+            return false;
+        }
         prepared = false;
+        StartCoroutine(Playing(kind, reward, close, loaded));
+        return true;
+    }
+
+    IEnumerator Playing(string kind, object reward, object close, object loaded)
+    {
+        yield return new WaitForSeconds(0.5f);
         MoviesPlayed++;
         Console.WriteLine($"[{kind} movie] playing for {movieSeconds:0.#} s");
         Thread.Sleep(TimeSpan.FromSeconds(movieSeconds));
-        return true;
+        yield return null;
+        Report(reward, null);
+        Report(close, null);
+        Load(loaded);
     }
 }
 
@@ -122,17 +140,8 @@ public class AdfurikunMovieRewardUtility : AdfurikunMovieUtility
 
     public bool isPreparedMovieReward() => prepared;
 
-    public void playMovieReward()
-    {
-        if (!Play("Reward"))
-        {
-            Report(ADF_MovieStatus.kAdfurikunMovieRewardStatusPlayFail, "not prepared");
-            return;
-        }
-        Report(ADF_MovieStatus.kAdfurikunMovieRewardStatusReward, null);
-        Report(ADF_MovieStatus.kAdfurikunMovieRewardStatusAppClose, null);
-        Load(ADF_MovieStatus.kAdfurikunMovieRewardStatusPrepareSuccess);
-    }
+    public void playMovieReward() => Play("Reward", ADF_MovieStatus.kAdfurikunMovieRewardStatusReward, ADF_MovieStatus.kAdfurikunMovieRewardStatusAppClose,
+        ADF_MovieStatus.kAdfurikunMovieRewardStatusPlayFail, ADF_MovieStatus.kAdfurikunMovieRewardStatusPrepareSuccess);
 }
 
 public class AdfurikunMovieInterstitialUtility : AdfurikunMovieUtility
@@ -157,17 +166,8 @@ public class AdfurikunMovieInterstitialUtility : AdfurikunMovieUtility
 
     public bool isPreparedMovieInterstitial() => prepared;
 
-    public void playMovieInterstitial()
-    {
-        if (!Play("Interstitial"))
-        {
-            Report(ADF_MovieStatus.kAdfurikunMovieInterstitialStatusPlayFail, "not prepared");
-            return;
-        }
-        Report(ADF_MovieStatus.kAdfurikunMovieInterstitialStatusReward, null);
-        Report(ADF_MovieStatus.kAdfurikunMovieInterstitialStatusAppClose, null);
-        Load(ADF_MovieStatus.kAdfurikunMovieInterstitialStatusPrepareSuccess);
-    }
+    public void playMovieInterstitial() => Play("Interstitial", ADF_MovieStatus.kAdfurikunMovieInterstitialStatusReward, ADF_MovieStatus.kAdfurikunMovieInterstitialStatusAppClose,
+        ADF_MovieStatus.kAdfurikunMovieInterstitialStatusPlayFail, ADF_MovieStatus.kAdfurikunMovieInterstitialStatusPrepareSuccess);
 }
 
 public class AdfurikunMovieNativeAdViewUtility : AdfurikunMovieUtility
