@@ -174,13 +174,8 @@ namespace Tests
         static string ClearGame(Play play, params int[] hints)
         {
             Play.Data.SetRus = true;
-            Play.Data.SeeTutorial = true;
-            Play.Data.ConfirmHintInstruction = true;
-            Play.Data.ConfirmAdHintInstruction = true;
-            Play.Data.CurrentSpot = States.Zoom37;
             foreach (var hint in hints) Play.Data.ShowHints[hint] = true;
-            Play.Data.Save();
-            play.Restart();
+            play.Saved(States.Zoom37);
             return play.Run("C Continue\nT 114,85,291,207\nC Dial1*2\nC Dial2*12\nC Dial3*21\nC Dial4*5");
         }
 

@@ -34,6 +34,17 @@ namespace Tests
             return this;
         }
 
+        /// <summary>Saves the progress set so far at this spot, past the tutorial and instructions, and restarts.</summary>
+        public Play Saved(int spot)
+        {
+            Data.SeeTutorial = true;
+            Data.ConfirmHintInstruction = true;
+            Data.ConfirmAdHintInstruction = true;
+            Data.CurrentSpot = spot;
+            Data.Save();
+            return Restart();
+        }
+
         public static DataModel Data => DataModel.Instance;
         public MainViewModel Main => Player.Find<MainViewModel>();
         public bool Shown(string name) => Player.Find(name)?.activeInHierarchy == true;

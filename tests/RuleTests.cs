@@ -20,14 +20,8 @@ namespace Tests
         static Play WithItems(params int[] items)
         {
             var play = new Play();
-            Play.Data.SeeTutorial = true;
-            Play.Data.ConfirmHintInstruction = true;
-            Play.Data.ConfirmAdHintInstruction = true;
             foreach (var item in items) typeof(DataModel).GetProperty("GetItem" + item).SetValue(Play.Data, true);
-            PlayerPrefs.SetInt("spot", States.Spot01);
-            PlayerPrefs.Save();
-            play.Restart();
-            play.Click("Continue");
+            play.Saved(States.Spot01).Click("Continue");
             return play;
         }
 

@@ -122,13 +122,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Runs frames until nothing is pending, or for at most that much engine time.</summary>
-        public static void RunUntilIdle(float maxSeconds = 5f)
-        {
-            var end = Time + maxSeconds;
-            do { Frame(); } while (IsBusy && Time < end);
-        }
-
         public static void ApplicationPause(bool paused)
         {
             foreach (var behaviour in Behaviours()) Call(behaviour, "OnApplicationPause", paused);
