@@ -319,6 +319,7 @@ public class DataModel
         SaveSubMemos = new List<int[]>();
         OwnItemIndexs = new int[7];
         OldestMemo = 0;
+        Array.Clear(ShowHints, 0, ShowHints.Length);
         SpotHistories = new Stack<int>();
         StateHistories = new Stack<int>();
     }

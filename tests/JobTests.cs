@@ -171,7 +171,7 @@ namespace Tests
             C Dial4*5";
 
         /// <summary>Saved progress at the door of puzzle 14, with the given hints seen; then Continue, BLUE, and the Ending.</summary>
-        static string ClearGame(Play play, params int[] hints)
+        internal static string ClearGame(Play play, params int[] hints)
         {
             Play.Data.SetRus = true;
             foreach (var hint in hints) Play.Data.ShowHints[hint] = true;

@@ -57,6 +57,15 @@ namespace Tests
         }
 
         [Fact]
+        public void NewGameForgetsTheLastGamesHints()
+        {
+            using var play = new Play();
+            Play.Data.ShowHints[DataModel.HintPuzzle01] = true;
+            play.Saved(States.Spot01).Run("C NewGame\nC Next");
+            Assert.Contains("Ending: (ノーヒントでクリア)", JobTests.ClearGame(play));
+        }
+
+        [Fact]
         public void ResetPuzzleItemsPacksTheItemsStillInHand()
         {
             using var play = new Play();
