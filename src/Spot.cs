@@ -566,8 +566,8 @@ public class Zoom08 : SpotBase {
 						// later taps return false.
 						if(!Data.GetItem4) {
 							Data.GetItem4 = true;
-							ViewModels.Main.AddItem(Item.Candle, true, true);
 							ViewModels.Main.UpdateMainView();
+							ViewModels.Main.AddItem(Item.Candle, true, true);
 							return true;
 						}
 						return false;
@@ -655,8 +655,8 @@ public class Zoom09 : SpotBase {
 					default: {
 						if(!Data.GetItem2) {
 							Data.GetItem2 = true;
-							ViewModels.Main.AddItem(Item.Turn, true, true);
 							ViewModels.Main.UpdateMainView();
+							ViewModels.Main.AddItem(Item.Turn, true, true);
 							return true;
 						}
 						return false;

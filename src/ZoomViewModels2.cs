@@ -515,8 +515,8 @@ public class Zoom38 : SpotBase {
 			if( !Data.GetItem8 )
 			{
 				Data.GetItem8 = true;
-				ViewModels.Main.AddItem(8, true,true);
 				ViewModels.Main.UpdateMainView();
+				ViewModels.Main.AddItem(8, true,true);
 			
 				return true;
 			}

@@ -100,6 +100,16 @@ namespace Tests
         }
 
         [Fact]
+        public void TheZoomViewShowsTheItemJustPickedUp()
+        {
+            using var play = new Play();
+            Play.Data.GetItem4 = Play.Data.SolvedPuzzle5 = true;
+            play.Saved(States.Zoom09).Click("Continue");
+            Assert.Contains("Zoomed item: 2", play.Run("T 168,178,175,171"));
+            Assert.Contains("Items: 4 2 -", play.Screen);
+        }
+
+        [Fact]
         public void WrongInputResetsOnlyWhereThePuzzleSaysSo()
         {
             using var play = WithItems();
