@@ -555,12 +555,12 @@ public class DataModel
 
     /// <summary>
     /// Parses a comma-separated list. If an entry fails to parse, the loop stops there and that
-    /// entry and all later ones stay 0, with no error raised. The result length always equals the
-    /// number of commas plus one.
+    /// entry and all later ones stay 0, with no error raised. An empty string gives an empty array;
+    /// otherwise the result length equals the number of commas plus one.
     /// </summary>
     private int[] ToIntArray(string serialize)
     {
-        var stringArray = serialize.Split(',');
+        var stringArray = serialize.Length == 0 ? new string[0] : serialize.Split(',');
         var intArray = new int[stringArray.Length];
         try
         {

@@ -37,10 +37,9 @@ public class SoundMixer : MonoBehaviour
         }
         protected set
         {
-            // This setter can only switch flags on. Setting false leaves them as they are, which
-            // is why unmuting clears each flag through its own setter.
-            this.IsMusicMute = this.IsMusicMute || value;
-            this.IsSoundMute = this.IsSoundMute || value;
+            // Sets both flags, so SetMute(false) unmutes music and sound together.
+            this.IsMusicMute = value;
+            this.IsSoundMute = value;
         }
     }
 

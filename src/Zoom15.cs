@@ -11,7 +11,8 @@ public partial class Zoom15 : SpotBase
     private bool isOpening;
     private int openIndex;
     /// <summary>
-    /// Tap ignores taps while this is true, and Locked sets it back to false when its message ends.
+    /// Tap ignores taps while this is true. Locked sets it, and sets it back to false when its message ends.
+    /// Initialize, which the zoom redraw runs at its end, clears it too.
     /// </summary>
     private bool isLock;
 
@@ -56,8 +57,8 @@ public partial class Zoom15 : SpotBase
             {
                 // 1:開けた状態
                 case 1:
-                    // Overlays are shown for items still in the scene. Once GetItem3 or GetItem5
-                    // is set, that overlay drops out.
+                    // As in Zoom08, Zoom09 and Zoom38, an overlay is added once its item is
+                    // taken: 49 after GetItem3, 50 after GetItem5.
                     if (Data.GetItem3) { subImages.Add(49); }
                     if (Data.GetItem5) { subImages.Add(50); }
                     CurrentSubImages = subImages;
@@ -169,6 +170,8 @@ public partial class Zoom15 : SpotBase
     // ロック中処理
     IEnumerator Locked()
     {
+        this.isLock = true;
+
         // The base UI stays hidden for the whole message, and the view is redrawn so the change
         // shows at once.
         ViewModels.Main.IsShowBaseUI = false;

@@ -6,7 +6,8 @@ using UnityEngine;
 public partial class Zoom16 : SpotBase
 {
     /// <summary>
-    /// Tap ignores taps while this is true. Locked clears it once its message has ended.
+    /// Tap ignores taps while this is true. Locked sets it and clears it once its message has ended.
+    /// Initialize, which the zoom redraw runs at its end, clears it too.
     /// </summary>
     private bool isLock;
 
@@ -49,7 +50,7 @@ public partial class Zoom16 : SpotBase
             {
                 // 1:解いた状態
                 case 1:
-                    // Overlay 53 shows only until item 6 is taken.
+                    // Overlay 53 is added once item 6 has been taken.
                     if (Data.GetItem6) { subImages.Add(53); }
                     CurrentSubImages = subImages;
                     return 52;
@@ -125,6 +126,8 @@ public partial class Zoom16 : SpotBase
     // ロック中処理
     IEnumerator Locked()
     {
+        this.isLock = true;
+
         // The base UI stays hidden until the message has finished.
         ViewModels.Main.IsShowBaseUI = false;
         ViewModels.Main.UpdateMainView();

@@ -6,7 +6,8 @@ using UnityEngine;
 public partial class Zoom17 : SpotBase
 {
     /// <summary>
-    /// Tap ignores taps while this is true. Locked clears it after its message.
+    /// Tap ignores taps while this is true. Locked sets it and clears it after its message.
+    /// Initialize, which the zoom redraw runs at its end, clears it too.
     /// </summary>
     private bool isLock;
 
@@ -50,7 +51,7 @@ public partial class Zoom17 : SpotBase
             {
                 // 1:解いた状態
                 case 1:
-                    // Overlay 56 stays on screen until item 1 is taken.
+                    // Overlay 56 is added once item 1 has been taken.
                     if (Data.GetItem1) { subImages.Add(56); }
                     CurrentSubImages = subImages;
                     return 55;
@@ -121,6 +122,8 @@ public partial class Zoom17 : SpotBase
     // ロック中処理
     IEnumerator Locked()
     {
+        this.isLock = true;
+
         // The base UI is hidden for the sound and the message, then shown again.
         ViewModels.Main.IsShowBaseUI = false;
         ViewModels.Main.UpdateMainView();

@@ -40,7 +40,7 @@ public partial class Zoom20 : SpotBase
             {
                 // 1:パズル解いた状態
                 case 1:
-                    // Overlay 63 shows item 7 until it is taken.
+                    // Overlay 63 is added once item 7 has been taken.
                     if (Data.GetItem7) { subImages.Add(63); }
                     CurrentSubImages = subImages;
                     return 62;

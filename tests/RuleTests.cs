@@ -54,6 +54,18 @@ namespace Tests
             Assert.Equal(new[] { true, false, true, false }, data.ShowHints);
             Assert.Equal(new[] { 5, 9, 0 }, data.SaveMemos);
             Assert.Equal(new[] { 7, 5, 1 }, data.SpotHistories.ToArray());
+
+            data.CurrentSubImages = new List<int>();
+            data.SaveSubMemos = new List<int[]>();
+            data.SpotHistories.Clear();
+            data.StateHistories.Clear();
+            data.Save();
+            data.SaveHistories();
+            data.Load();
+            Assert.Empty(data.CurrentSubImages);
+            Assert.Equal(new[] { new int[0] }, data.SaveSubMemos);
+            Assert.Empty(data.SpotHistories);
+            Assert.Empty(data.StateHistories);
         }
 
         [Fact]
