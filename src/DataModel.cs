@@ -310,7 +310,7 @@ public class DataModel
 
         InitializeFlags();
 
-        CurrentSpot = 0;
+        CurrentSpot = States.Spot01;
         CurrentSpotState = 0;
         // Assigned to the field directly, bypassing the setter, so the stored subImages key is
         // left unchanged.

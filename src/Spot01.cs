@@ -178,58 +178,58 @@ public class Spot01 : SpotBase
                 switch (index)
                 {
                     case 1:
-                        SpotBase.ViewModels.Main.MoveSpot(5, 0, false);
+                        SpotBase.ViewModels.Main.MoveSpot(States.Zoom05, 0, false);
                         return true;
                     case 2:
-                        SpotBase.ViewModels.Main.MoveSpot(10, 0, false);
+                        SpotBase.ViewModels.Main.MoveSpot(States.Zoom10, 0, false);
                         return true;
                     default:
-                        SpotBase.ViewModels.Main.MoveSpot(1, 0, false);
+                        SpotBase.ViewModels.Main.MoveSpot(States.Zoom01, 0, false);
                         return true;
                 }
             case 1:
                 switch (index)
                 {
                     case 1:
-                        SpotBase.ViewModels.Main.MoveSpot(14, 0, false);
+                        SpotBase.ViewModels.Main.MoveSpot(States.Zoom14, 0, false);
                         return true;
                     case 2:
-                        SpotBase.ViewModels.Main.MoveSpot(18, 0, false);
+                        SpotBase.ViewModels.Main.MoveSpot(States.Zoom18, 0, false);
                         return true;
                     default:
-                        SpotBase.ViewModels.Main.MoveSpot(13, 0, false);
+                        SpotBase.ViewModels.Main.MoveSpot(States.Zoom13, 0, false);
                         return true;
                 }
             case 2:
                 switch (index)
                 {
                     case 1:
-                        SpotBase.ViewModels.Main.MoveSpot(22, 0, false);
+                        SpotBase.ViewModels.Main.MoveSpot(States.Zoom22, 0, false);
                         return true;
                     case 2:
-                        SpotBase.ViewModels.Main.MoveSpot(24, 0, false);
+                        SpotBase.ViewModels.Main.MoveSpot(States.Zoom24, 0, false);
                         return true;
                     case 3:
-                        SpotBase.ViewModels.Main.MoveSpot(26, 0, false);
+                        SpotBase.ViewModels.Main.MoveSpot(States.Zoom26, 0, false);
                         return true;
                     default:
-                        SpotBase.ViewModels.Main.MoveSpot(21, 0, false);
+                        SpotBase.ViewModels.Main.MoveSpot(States.Zoom21, 0, false);
                         return true;
                 }
             case 3:
                 switch (index)
                 {
                     case 1:
-                        SpotBase.ViewModels.Main.MoveSpot(34, 0, false);
+                        SpotBase.ViewModels.Main.MoveSpot(States.Zoom34, 0, false);
                         return true;
                     case 2:
-                        SpotBase.ViewModels.Main.MoveSpot(39, 0, false);
+                        SpotBase.ViewModels.Main.MoveSpot(States.Zoom39, 0, false);
                         return true;
                     case 3:
-                        SpotBase.ViewModels.Main.MoveSpot(35, 0, false);
+                        SpotBase.ViewModels.Main.MoveSpot(States.Zoom35, 0, false);
                         return true;
                     default:
-                        SpotBase.ViewModels.Main.MoveSpot(28, 0, false);
+                        SpotBase.ViewModels.Main.MoveSpot(States.Zoom28, 0, false);
                         return true;
                 }
         }

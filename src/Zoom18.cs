@@ -71,7 +71,7 @@ public partial class Zoom18 : SpotBase
                 {
                     // 右下のエリア
                     case 1:
-                        ViewModels.Main.MoveSpot(20);
+                        ViewModels.Main.MoveSpot(States.Zoom20);
                         return true;
 
                     default:
@@ -84,7 +84,7 @@ public partial class Zoom18 : SpotBase
                         }
                         else
                         {
-                            ViewModels.Main.MoveSpot(19);
+                            ViewModels.Main.MoveSpot(States.Zoom19);
                         }
                         return true;
                 }

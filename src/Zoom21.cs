@@ -56,7 +56,7 @@ public partial class Zoom21 : SpotBase
         {
             // 0:見てない状態
             default:
-                ViewModels.Main.MoveSpot(24);
+                ViewModels.Main.MoveSpot(States.Zoom24);
                 return true;
         }
     }

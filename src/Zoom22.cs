@@ -56,7 +56,7 @@ public partial class Zoom22 : SpotBase
         {
             // 0:見てない状態
             default:
-                ViewModels.Main.MoveSpot(23);
+                ViewModels.Main.MoveSpot(States.Zoom23);
                 return true;
         }
     }

@@ -55,7 +55,7 @@ public partial class Zoom24 : SpotBase
         {
             // 0:見てない状態
             default:
-                ViewModels.Main.MoveSpot(25);
+                ViewModels.Main.MoveSpot(States.Zoom25);
                 return true;
         }
     }

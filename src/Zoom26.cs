@@ -56,7 +56,7 @@ public partial class Zoom26 : SpotBase
         {
             // 0:見てない状態
             default:
-                ViewModels.Main.MoveSpot(27);
+                ViewModels.Main.MoveSpot(States.Zoom27);
                 return true;
         }
     }

@@ -59,15 +59,15 @@ public partial class Zoom28 : SpotBase
         {
             // ブラインド
             case 1:
-                ViewModels.Main.MoveSpot(33);
+                ViewModels.Main.MoveSpot(States.Zoom33);
                 return true;
             // 人間
             case 2:
-                ViewModels.Main.MoveSpot(31);
+                ViewModels.Main.MoveSpot(States.Zoom31);
                 return true;
             // 車
             default:
-                ViewModels.Main.MoveSpot(29);
+                ViewModels.Main.MoveSpot(States.Zoom29);
                 return true;
         }
     }

@@ -51,7 +51,7 @@ public partial class Zoom29 : SpotBase
         {
             default:
             {
-                ViewModels.Main.MoveSpot(30);
+                ViewModels.Main.MoveSpot(States.Zoom30);
                 return true;
             }
         }

@@ -111,7 +111,7 @@ public class Zoom31 : SpotBase {
 		case 1:
 			if( Data.SolvedPuzzle11 ) // ドアが開いてSpotaticに戻る
 			{
-				ViewModels.Main.MoveSpot( 32, 0 );
+				ViewModels.Main.MoveSpot( States.Zoom32, 0 );
 				return true;
 			}
 			else
@@ -352,13 +352,13 @@ public class Zoom35 : SpotBase {
 		switch( index )
 		{
 		case 1://スロトマシン
-			ViewModels.Main.MoveSpot( 37 , 0 );
+			ViewModels.Main.MoveSpot( States.Zoom37 , 0 );
 			return true;
 		case 2: // コペル
-			ViewModels.Main.MoveSpot( 38 , 0 );
+			ViewModels.Main.MoveSpot( States.Zoom38 , 0 );
 			return true;
 		default: // PC
-			ViewModels.Main.MoveSpot( 36  , 0 );
+			ViewModels.Main.MoveSpot( States.Zoom36  , 0 );
 			return true;
 			
 		}
@@ -577,11 +577,11 @@ public class Zoom39 : SpotBase {
 		switch( index )
 		{
 		case 1:// 扶養控除
-			ViewModels.Main.MoveSpot( 41, 0 );
+			ViewModels.Main.MoveSpot( States.Zoom41, 0 );
 			return true;
 
 		default: // 写真
-			ViewModels.Main.MoveSpot( 40, 0 );
+			ViewModels.Main.MoveSpot( States.Zoom40, 0 );
 			return true;
 
 		}
