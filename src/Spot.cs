@@ -134,11 +134,11 @@ public class Zoom01 : SpotBase {
 			var state = CurrentState;
 			{
 				if(Data.SolvedPuzzle1) {
-					subs.Add(17);
+					subs.Add(StateImages.Zoom01_A);
 				}
 			}
 			CurrentSubImages = subs;
-			return 16;
+			return StateImages.Zoom01;
 		}
 	}
 
@@ -221,7 +221,7 @@ public class Zoom02 : SpotBase {
 			var subs = new System.Collections.Generic.List<int>();
 			var state = CurrentState;
 			CurrentSubImages = subs;
-			return 18;
+			return StateImages.Zoom02;
 		}
 	}
 }
@@ -251,11 +251,11 @@ public class Zoom03 : SpotBase {
 			var state = CurrentState;
 			{
 				if(Data.SolvedPuzzle1) {
-					subs.Add(20);
+					subs.Add(StateImages.Zoom03_A);
 				}
 			}
 			CurrentSubImages = subs;
-			return 19;
+			return StateImages.Zoom03;
 		}
 	}
 
@@ -302,7 +302,7 @@ public class Zoom04 : SpotBase {
 			var subs = new System.Collections.Generic.List<int>();
 			var state = CurrentState;
 			CurrentSubImages = subs;
-			return 21;
+			return StateImages.Zoom04;
 		}
 	}
 }
@@ -334,14 +334,14 @@ public class Zoom05 : SpotBase {
 			var state = CurrentState;
 			{
 				if(Data.SolvedPuzzle2) {
-					subs.Add(23);
+					subs.Add(StateImages.Zoom05_A);
 				}
 				if(Data.SolvedPuzzle3) {
-					subs.Add(24);
+					subs.Add(StateImages.Zoom05_B);
 				}
 			}
 			CurrentSubImages = subs;
-			return 22;
+			return StateImages.Zoom05;
 		}
 	}
 
@@ -397,11 +397,11 @@ public class Zoom06 : SpotBase {
 			var state = CurrentState;
 			{
 				if(Data.SolvedPuzzle2) {
-					subs.Add(26);
+					subs.Add(StateImages.Zoom06_A);
 				}
 			}
 			CurrentSubImages = subs;
-			return 25;
+			return StateImages.Zoom06;
 		}
 	}
 
@@ -457,15 +457,15 @@ public class Zoom07 : SpotBase {
 			switch (state) {
 				case 0: {
 					CurrentSubImages = subs;
-					return 27;
+					return StateImages.Zoom07;
 				}
 				case 1: {
 					CurrentSubImages = subs;
-					return 28;
+					return StateImages.Zoom07_A;
 				}
 			}
 			CurrentSubImages = subs;
-			return 27;
+			return StateImages.Zoom07;
 		}
 	}
 
@@ -531,19 +531,19 @@ public class Zoom08 : SpotBase {
 			switch (state) {
 				case 0: {
 					CurrentSubImages = subs;
-					return 29;
+					return StateImages.Zoom08;
 				}
 				case 1: {
 					// Overlay 31 appears only after the candle has been taken.
 					if(Data.GetItem4) {
-						subs.Add(31);
+						subs.Add(StateImages.Zoom08_B);
 					}
 					CurrentSubImages = subs;
-					return 30;
+					return StateImages.Zoom08_A;
 				}
 			}
 			CurrentSubImages = subs;
-			return 29;
+			return StateImages.Zoom08;
 		}
 	}
 
@@ -614,18 +614,18 @@ public class Zoom09 : SpotBase {
 			switch (state) {
 				case 0: {
 					CurrentSubImages = subs;
-					return 32;
+					return StateImages.Zoom09;
 				}
 				case 1: {
 					if(Data.GetItem2) {
-						subs.Add(34);
+						subs.Add(StateImages.Zoom09_B);
 					}
 					CurrentSubImages = subs;
-					return 33;
+					return StateImages.Zoom09_A;
 				}
 			}
 			CurrentSubImages = subs;
-			return 32;
+			return StateImages.Zoom09;
 		}
 	}
 
@@ -700,7 +700,7 @@ public class Zoom10 : SpotBase {
 			var subs = new System.Collections.Generic.List<int>();
 			var state = CurrentState;
 			CurrentSubImages = subs;
-			return 35;
+			return StateImages.Zoom10;
 		}
 	}
 
@@ -745,7 +745,7 @@ public class Zoom11 : SpotBase {
 			var subs = new System.Collections.Generic.List<int>();
 			var state = CurrentState;
 			CurrentSubImages = subs;
-			return 36;
+			return StateImages.Zoom11;
 		}
 	}
 }
@@ -768,7 +768,7 @@ public class Zoom12 : SpotBase {
 			var subs = new System.Collections.Generic.List<int>();
 			var state = CurrentState;
 			CurrentSubImages = subs;
-			return 37;
+			return StateImages.Zoom12;
 		}
 	}
 }
@@ -791,7 +791,7 @@ public class Zoom13 : SpotBase {
 			var subs = new System.Collections.Generic.List<int>();
 			var state = CurrentState;
 			CurrentSubImages = subs;
-			return 38;
+			return StateImages.Zoom13;
 		}
 	}
 }
@@ -825,26 +825,26 @@ public class Zoom14 : SpotBase {
 			{
 				if(Data.SolvedPuzzle7) {
 					if(Data.GetItem1) {
-						subs.Add(43);
+						subs.Add(StateImages.Zoom14_D);
 					}
 					else {
-						subs.Add(42);
+						subs.Add(StateImages.Zoom14_C);
 					}
 				}
 				if(Data.SolvedPuzzle6) {
 					if(Data.GetItem6) {
-						subs.Add(41);
+						subs.Add(StateImages.Zoom14_B);
 					}
 					else {
-						subs.Add(40);
+						subs.Add(StateImages.Zoom14_A);
 					}
 				}
 				if(Data.OpenHole) {
-					subs.Add(44);
+					subs.Add(StateImages.Zoom14_E);
 				}
 			}
 			CurrentSubImages = subs;
-			return 39;
+			return StateImages.Zoom14;
 		}
 	}
 

@@ -97,60 +97,60 @@ public class Spot01 : SpotBase
                     SpotBase.Data.SeeHint1 = true;
                     if (SpotBase.Data.SolvedPuzzle1)
                     {
-                        subImages.Add(2);
+                        subImages.Add(StateImages.Spot01_1_A);
                     }
                     if (SpotBase.Data.SolvedPuzzle2)
                     {
-                        subImages.Add(3);
+                        subImages.Add(StateImages.Spot01_1_B);
                     }
                     if (SpotBase.Data.SolvedPuzzle3)
                     {
-                        subImages.Add(4);
+                        subImages.Add(StateImages.Spot01_1_C);
                     }
                     this.CurrentSubImages = subImages;
-                    return 1;
+                    return StateImages.Spot01_1;
                 case 1:
                     SpotBase.Data.SeeHint3 = true;
                     // When puzzles 6 and 7 are both solved, the combined image 8 replaces images 6
                     // and 7 instead of adding to them.
                     if (SpotBase.Data.SolvedPuzzle6 && SpotBase.Data.SolvedPuzzle7)
                     {
-                        subImages.Add(8);
+                        subImages.Add(StateImages.Spot01_2_C);
                     }
                     else if (SpotBase.Data.SolvedPuzzle6)
                     {
-                        subImages.Add(6);
+                        subImages.Add(StateImages.Spot01_2_A);
                     }
                     else if (SpotBase.Data.SolvedPuzzle7)
                     {
-                        subImages.Add(7);
+                        subImages.Add(StateImages.Spot01_2_B);
                     }
 
                     if (SpotBase.Data.SolvedPuzzle8)
                     {
-                        subImages.Add(9);
+                        subImages.Add(StateImages.Spot01_2_D);
                     }
                     if (SpotBase.Data.OpenHole)
                     {
-                        subImages.Add(10);
+                        subImages.Add(StateImages.Spot01_2_E);
                     }
                     this.CurrentSubImages = subImages;
-                    return 5;
+                    return StateImages.Spot01_2;
                 case 2:
                     SpotBase.Data.SeeHint2 = true;
                     if (SpotBase.Data.OpenBlind)
                     {
-                        subImages.Add(12);
+                        subImages.Add(StateImages.Spot01_3_A);
                     }
                     this.CurrentSubImages = subImages;
-                    return 11;
+                    return StateImages.Spot01_3;
                 case 3:
                     if (SpotBase.Data.OpenBlind)
                     {
-                        subImages.Add(14);
+                        subImages.Add(StateImages.Spot01_4_A);
                     }
                     this.CurrentSubImages = subImages;
-                    return 13;
+                    return StateImages.Spot01_4;
             }
         }
     }

@@ -59,10 +59,10 @@ public partial class Zoom15 : SpotBase
                 case 1:
                     // As in Zoom08, Zoom09 and Zoom38, an overlay is added once its item is
                     // taken: 49 after GetItem3, 50 after GetItem5.
-                    if (Data.GetItem3) { subImages.Add(49); }
-                    if (Data.GetItem5) { subImages.Add(50); }
+                    if (Data.GetItem3) { subImages.Add(StateImages.Zoom15_D); }
+                    if (Data.GetItem5) { subImages.Add(StateImages.Zoom15_E); }
                     CurrentSubImages = subImages;
-                    return 48;
+                    return StateImages.Zoom15_C;
                 // 0:開けてない状態
                 default:
 
@@ -74,17 +74,17 @@ public partial class Zoom15 : SpotBase
                         switch (openIndex)
                         {
                             case 0:
-                                subImages.Add(46);
+                                subImages.Add(StateImages.Zoom15_A);
                                 break;
                             case 1:
-                                subImages.Add(47);
+                                subImages.Add(StateImages.Zoom15_B);
                                 break;
                             default:
                                 break;
                         }
                     }
                     CurrentSubImages = subImages;
-                    return 45;
+                    return StateImages.Zoom15;
             }
         }
     }

@@ -51,13 +51,13 @@ public partial class Zoom16 : SpotBase
                 // 1:解いた状態
                 case 1:
                     // Overlay 53 is added once item 6 has been taken.
-                    if (Data.GetItem6) { subImages.Add(53); }
+                    if (Data.GetItem6) { subImages.Add(StateImages.Zoom16_B); }
                     CurrentSubImages = subImages;
-                    return 52;
+                    return StateImages.Zoom16_A;
                 // 0:パズル解いてない状態
                 default:
                     CurrentSubImages = subImages;
-                    return 51;
+                    return StateImages.Zoom16;
             }
         }
     }

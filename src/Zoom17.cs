@@ -52,13 +52,13 @@ public partial class Zoom17 : SpotBase
                 // 1:解いた状態
                 case 1:
                     // Overlay 56 is added once item 1 has been taken.
-                    if (Data.GetItem1) { subImages.Add(56); }
+                    if (Data.GetItem1) { subImages.Add(StateImages.Zoom17_B); }
                     CurrentSubImages = subImages;
-                    return 55;
+                    return StateImages.Zoom17_A;
                 // 0:パズル解いてない状態
                 default:
                     CurrentSubImages = subImages;
-                    return 54;
+                    return StateImages.Zoom17;
             }
         }
     }

@@ -42,13 +42,13 @@ public partial class Zoom18 : SpotBase
                 // 1:パズル解いた状態
                 case 1:
                     // Both states use base image 57. Only the solved state adds overlay 58.
-                    subImages.Add(58);
+                    subImages.Add(StateImages.Zoom18_A);
                     CurrentSubImages = subImages;
-                    return 57;
+                    return StateImages.Zoom18;
                 // 0:パズル解いてない状態
                 default:
                     CurrentSubImages = subImages;
-                    return 57;
+                    return StateImages.Zoom18;
             }
         }
     }

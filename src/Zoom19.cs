@@ -30,7 +30,7 @@ public partial class Zoom19 : SpotBase
                 // 0:パズル解けてない状態
                 default:
                     CurrentSubImages = subImages;
-                    return 60;
+                    return StateImages.Zoom19_A;
             }
         }
     }

@@ -41,13 +41,13 @@ public partial class Zoom20 : SpotBase
                 // 1:パズル解いた状態
                 case 1:
                     // Overlay 63 is added once item 7 has been taken.
-                    if (Data.GetItem7) { subImages.Add(63); }
+                    if (Data.GetItem7) { subImages.Add(StateImages.Zoom20_B); }
                     CurrentSubImages = subImages;
-                    return 62;
+                    return StateImages.Zoom20_A;
                 // 0:パズル解いてない状態
                 default:
                     CurrentSubImages = subImages;
-                    return 61;
+                    return StateImages.Zoom20;
             }
         }
     }

@@ -36,7 +36,7 @@ public partial class Zoom21 : SpotBase
                 // 0:見てない状態
                 default:
                     CurrentSubImages = subImages;
-                    return 64;
+                    return StateImages.Zoom21;
             }
 
         }

@@ -36,7 +36,7 @@ public partial class Zoom22 : SpotBase
                 // 0:見てない状態
                 default:
                     CurrentSubImages = subImages;
-                    return 65;
+                    return StateImages.Zoom22;
             }
 
         }

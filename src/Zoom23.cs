@@ -32,7 +32,7 @@ public partial class Zoom23 : SpotBase
                 // 0:見てない状態
                 default:
                     CurrentSubImages = subImages;
-                    return 66;
+                    return StateImages.Zoom23;
             }
         }
     }

@@ -35,7 +35,7 @@ public partial class Zoom24 : SpotBase
                 // 0:見てない状態
                 default:
                     CurrentSubImages = subImages;
-                    return 67;
+                    return StateImages.Zoom24;
             }
 
         }

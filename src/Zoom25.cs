@@ -33,7 +33,7 @@ public partial class Zoom25 : SpotBase
                 // 0:見てない状態
                 default:
                     CurrentSubImages = subImages;
-                    return 68;
+                    return StateImages.Zoom25;
             }
         }
     }

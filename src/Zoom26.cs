@@ -35,9 +35,9 @@ public partial class Zoom26 : SpotBase
                 // 0:見てない状態
                 default:
                     // Overlay 70 appears once OpenBlind is set.
-                    if (Data.OpenBlind) { subImages.Add(70); }
+                    if (Data.OpenBlind) { subImages.Add(StateImages.Zoom26_A); }
                     CurrentSubImages = subImages;
-                    return 69;
+                    return StateImages.Zoom26;
             }
         }
     }

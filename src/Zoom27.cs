@@ -32,7 +32,7 @@ public partial class Zoom27 : SpotBase
                 // 0:見てない状態
                 default:
                     CurrentSubImages = subImages;
-                    return 71;
+                    return StateImages.Zoom27;
             }
         }
     }

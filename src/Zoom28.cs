@@ -35,10 +35,10 @@ public partial class Zoom28 : SpotBase
                 // 0:見てない状態
                 default:
                     // The two overlays are independent, so both, either or neither can show.
-                    if (Data.OpenBlind) { subImages.Add(73); }
-                    if (Data.SolvedPuzzle11) { subImages.Add(74); }
+                    if (Data.OpenBlind) { subImages.Add(StateImages.Zoom28_A); }
+                    if (Data.SolvedPuzzle11) { subImages.Add(StateImages.Zoom28_B); }
                     CurrentSubImages = subImages;
-                    return 72;
+                    return StateImages.Zoom28;
             }
         }
     }

@@ -32,7 +32,7 @@ public partial class Zoom29 : SpotBase
                 // 0:見てない状態
                 default:
                     CurrentSubImages = subImages;
-                    return 75;
+                    return StateImages.Zoom29;
             }
         }
     }
