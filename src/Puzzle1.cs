@@ -41,7 +41,7 @@ public class Puzzle1 : PuzzleBase
         get
         {
             // The regular hint becomes 2 only once SeeHint4 is set; before that it is 0.
-            return ViewModelBase.Data.SeeHint4 ? 2 : 0;
+            return ViewModelBase.Data.SeeHint4 ? DataModel.HintPuzzle01 : DataModel.HintNeedsHint;
         }
     }
 
@@ -49,7 +49,7 @@ public class Puzzle1 : PuzzleBase
     {
         get
         {
-            return 0;
+            return DataModel.AdHintPuzzle01;
         }
     }
 

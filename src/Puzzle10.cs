@@ -31,7 +31,7 @@ public class Puzzle10 : PuzzleBase
     {
         get
         {
-            return 10;
+            return DataModel.HintPuzzle10;
         }
     }
 
@@ -42,7 +42,7 @@ public class Puzzle10 : PuzzleBase
             // Ad hint 9 is offered only after hints 10, 11 and 12 have all been seen.
             if(ViewModelBase.Data.SeeHint10 && ViewModelBase.Data.SeeHint11 && ViewModelBase.Data.SeeHint12)
             {
-                return 9;
+                return DataModel.AdHintPuzzle10;
             }
             return base.AdHintIndex;
         }

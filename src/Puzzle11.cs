@@ -42,7 +42,7 @@ public class Puzzle11 : PuzzleBase
     {
         get
         {
-            return ViewModelBase.Data.GetItem2 ? 11 : 0;
+            return ViewModelBase.Data.GetItem2 ? DataModel.HintPuzzle11 : DataModel.HintNeedsHint;
         }
     }
 
@@ -52,7 +52,7 @@ public class Puzzle11 : PuzzleBase
         {
             if(ViewModelBase.Data.SeeHint8 && ViewModelBase.Data.GetItem2)
             {
-                return 10;
+                return DataModel.AdHintPuzzle11;
             }
             return base.AdHintIndex;
         }

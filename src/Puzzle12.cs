@@ -25,7 +25,7 @@ public class Puzzle12 : PuzzleBase
         get
         {
             // Both hints open only after Puzzle2 is solved.
-            return ViewModelBase.Data.SolvedPuzzle2 ? 12 : 0;
+            return ViewModelBase.Data.SolvedPuzzle2 ? DataModel.HintPuzzle12 : DataModel.HintNeedsHint;
         }
     }
 
@@ -35,7 +35,7 @@ public class Puzzle12 : PuzzleBase
         {
             if(ViewModelBase.Data.SolvedPuzzle2)
             {
-                return 11;
+                return DataModel.AdHintPuzzle12;
             }
             return base.AdHintIndex;
         }

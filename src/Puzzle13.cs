@@ -62,9 +62,9 @@ public class Puzzle13 : PuzzleBase
         {
             if(ViewModelBase.Data.GetItem4 && ViewModelBase.Data.GetItem5 && ViewModelBase.Data.GetItem6)
             {
-                return 13;
+                return DataModel.HintPuzzle13;
             }
-            return 1;
+            return DataModel.HintNeedsItem;
         }
     }
 
@@ -74,7 +74,7 @@ public class Puzzle13 : PuzzleBase
         {
             if(ViewModelBase.Data.GetItem4 && ViewModelBase.Data.GetItem5 && ViewModelBase.Data.GetItem6)
             {
-                return 12;
+                return DataModel.AdHintPuzzle13;
             }
             return base.AdHintIndex;
         }

@@ -34,7 +34,7 @@ public class Puzzle14 : PuzzleBase
     {
         get
         {
-            return 14;
+            return DataModel.HintPuzzle14;
         }
     }
 

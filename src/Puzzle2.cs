@@ -25,7 +25,7 @@ public class Puzzle2 : PuzzleBase
         get
         {
             // Fixed hints: regular 3, ad 1.
-            return 3;
+            return DataModel.HintPuzzle02;
         }
     }
 
@@ -33,7 +33,7 @@ public class Puzzle2 : PuzzleBase
     {
         get
         {
-            return 1;
+            return DataModel.AdHintPuzzle02;
         }
     }
 

@@ -27,7 +27,7 @@ public class Puzzle3 : PuzzleBase
     {
         get
         {
-            return 4;
+            return DataModel.HintPuzzle03;
         }
     }
 
@@ -35,7 +35,7 @@ public class Puzzle3 : PuzzleBase
     {
         get
         {
-            return 2;
+            return DataModel.AdHintPuzzle03;
         }
     }
 

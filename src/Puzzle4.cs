@@ -35,9 +35,9 @@ public class Puzzle4 : PuzzleBase
             // Puzzle9 solved.
             if(ViewModelBase.Data.SolvedPuzzle9 && ViewModelBase.Data.SeeHint13)
             {
-                return 5;
+                return DataModel.HintPuzzle04;
             }
-            return 0;
+            return DataModel.HintNeedsHint;
         }
     }
 
@@ -47,7 +47,7 @@ public class Puzzle4 : PuzzleBase
         {
             if(ViewModelBase.Data.SolvedPuzzle9)
             {
-                return 3;
+                return DataModel.AdHintPuzzle04;
             }
             return base.AdHintIndex;
         }

@@ -34,7 +34,7 @@ public class Puzzle5 : PuzzleBase
     {
         get
         {
-            return 6;
+            return DataModel.HintPuzzle05;
         }
     }
 
@@ -45,7 +45,7 @@ public class Puzzle5 : PuzzleBase
             // Ad hint 4 is offered only after hint 9 has been seen.
             if(ViewModelBase.Data.SeeHint9)
             {
-                return 4;
+                return DataModel.AdHintPuzzle05;
             }
             return base.AdHintIndex;
         }

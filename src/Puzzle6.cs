@@ -24,7 +24,7 @@ public class Puzzle6 : PuzzleBase
         get
         {
             // The regular hint becomes 7 only once SeeHint7 is set; before that it is 0.
-            return ViewModelBase.Data.SeeHint7 ? 7 : 0;
+            return ViewModelBase.Data.SeeHint7 ? DataModel.HintPuzzle06 : DataModel.HintNeedsHint;
         }
     }
 
@@ -38,7 +38,7 @@ public class Puzzle6 : PuzzleBase
             {
                 return base.AdHintIndex;
             }
-            return 5;
+            return DataModel.AdHintPuzzle06;
         }
     }
 

@@ -23,7 +23,7 @@ public class Puzzle7 : PuzzleBase
     {
         get
         {
-            return 8;
+            return DataModel.HintPuzzle07;
         }
     }
 
@@ -34,7 +34,7 @@ public class Puzzle7 : PuzzleBase
             // Ad hint 6 depends on Puzzle1 being solved, not on this puzzle.
             if(ViewModelBase.Data.SolvedPuzzle1)
             {
-                return 6;
+                return DataModel.AdHintPuzzle07;
             }
             return base.AdHintIndex;
         }

@@ -16,7 +16,7 @@ public class Puzzle8 : PuzzleBase
 		/// Until puzzle 11 is solved the ad hint is fixed at 7; afterwards the base value of -1
 		/// applies.
 		/// </summary>
-		public override int AdHintIndex => Data.SolvedPuzzle11 ? base.AdHintIndex : 7;
+		public override int AdHintIndex => Data.SolvedPuzzle11 ? base.AdHintIndex : DataModel.AdHintPuzzle08;
 
 		// 初期化
 		public override void Initialize()

@@ -63,8 +63,8 @@ public class Puzzle9 : PuzzleBase
 		/// <summary>
 		/// Hint 9 is shown only once all three items are owned; before that hint 1 applies.
 		/// </summary>
-		public override int HintIndex => Data.GetItem1 && Data.GetItem2 && Data.GetItem3 ? 9 : 1;
-		public override int AdHintIndex => 8;
+		public override int HintIndex => Data.GetItem1 && Data.GetItem2 && Data.GetItem3 ? DataModel.HintPuzzle09 : DataModel.HintNeedsItem;
+		public override int AdHintIndex => DataModel.AdHintPuzzle09;
 
 		// ボタンクリック時
 		public void OnImageButtonClicked(int index)

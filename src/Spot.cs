@@ -150,7 +150,7 @@ public class Zoom01 : SpotBase {
 			if(Data.SolvedPuzzle1) {
 				return base.HintIndex;
 			}
-			return 15;
+			return DataModel.HintMath;
 		}
 	}
 
@@ -633,7 +633,7 @@ public class Zoom09 : SpotBase {
 		get {
 			// Hint 16 applies only while the Turn item is held and puzzle 11 is unsolved.
 			if((Data.GetItem2 && !Data.SolvedPuzzle11)) {
-				return 16;
+				return DataModel.HintCalc;
 			}
 			return base.HintIndex;
 		}
@@ -854,10 +854,10 @@ public class Zoom14 : SpotBase {
 	public override int HintIndex {
 		get {
 			if(!Data.SolvedPuzzle6) {
-				return 17;
+				return DataModel.HintFourCats;
 			}
 			if(!Data.OpenHole) {
-				return 18;
+				return DataModel.HintHole;
 			}
 			return base.HintIndex;
 		}

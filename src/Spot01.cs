@@ -52,7 +52,7 @@ public class Spot01 : SpotBase
             // In view 2 the hint is 20 until the blind is opened. All other cases fall back to the
             // base value.
             return this.CurrentState == 2 && !SpotBase.Data.OpenBlind
-                ? 20
+                ? DataModel.HintScope
                 : base.HintIndex;
         }
     }

@@ -36,5 +36,5 @@ public partial class Zoom19 : SpotBase
     }
 
     // ヒント画像のインデックス
-    public override int HintIndex { get { return (!Data.SolvedPuzzle4 ? 19 : base.HintIndex); } }
+    public override int HintIndex { get { return (!Data.SolvedPuzzle4 ? DataModel.HintRus : base.HintIndex); } }
 }

@@ -44,7 +44,7 @@ public partial class Zoom28 : SpotBase
     }
 
     // ヒント画像のインデックス
-    public override int HintIndex { get { return (!Data.SetSwitch ? 25 : base.HintIndex); } }
+    public override int HintIndex { get { return (!Data.SetSwitch ? DataModel.HintSwitchLocation : base.HintIndex); } }
 
     public override bool Tap(Vector2 point, int item = -1)
     {

@@ -43,7 +43,7 @@ public class Zoom30 : SpotBase {
 		get
 		{
 			// Hint 20 is shown until the blind is open, after which the base hint applies.
-			return Data.OpenBlind ? base.HintIndex : 20;
+			return Data.OpenBlind ? base.HintIndex : DataModel.HintScope;
 		}
 	}
 
@@ -90,7 +90,7 @@ public class Zoom31 : SpotBase {
 		get
 		{
 			// Hint 21 applies only between solving puzzle 11 and solving puzzle 8.
-			return Data.SolvedPuzzle11 && ! Data.SolvedPuzzle8 ? 21 : base.HintIndex;
+			return Data.SolvedPuzzle11 && ! Data.SolvedPuzzle8 ? DataModel.HintStar : base.HintIndex;
 		}
 	}
 	public override bool Tap(Vector2 point, int item = -1 )
@@ -161,7 +161,7 @@ public class Zoom32 : SpotBase {
 	{
 		get
 		{
-			return Data.SolvedPuzzle11 && ! Data.SolvedPuzzle8 ? 21 : base.HintIndex;
+			return Data.SolvedPuzzle11 && ! Data.SolvedPuzzle8 ? DataModel.HintStar : base.HintIndex;
 		}
 	}
 
@@ -208,7 +208,7 @@ public class Zoom33 : SpotBase {
 	{
 		get
 		{
-			return Data.SetSwitch ? base.HintIndex : 22;
+			return Data.SetSwitch ? base.HintIndex : DataModel.HintSwitch;
 		}
 	}
 
@@ -620,7 +620,7 @@ public class Zoom40 : SpotBase {
 	{
 		get
 		{
-			return Data.SolvedPuzzle11 ? base.HintIndex : 23;
+			return Data.SolvedPuzzle11 ? base.HintIndex : DataModel.HintClock;
 		}
 	}
 
@@ -658,7 +658,7 @@ public class Zoom41 : SpotBase {
 	{
 		get
 		{
-			return Data.SolvedPuzzle5 ? base.HintIndex : 24;
+			return Data.SolvedPuzzle5 ? base.HintIndex : DataModel.HintCalendar;
 		}
 	}
 }
