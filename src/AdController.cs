@@ -522,8 +522,8 @@ public class AdController : MonoBehaviour
     {
         var curWidth = Screen.currentResolution.width;
         var curHeight = Screen.currentResolution.height;
-        var changeRate = (double)curHeight / 1136d;
-        var widthOffset = Math.Max(0d, ((double)curWidth / 2d) - (320d * changeRate));
+        var changeRate = curHeight / 1136d;
+        var widthOffset = Math.Max(0d, (curWidth / 2d) - (320d * changeRate));
         _nativeMovieUtility.setMovieNativeAdView(
             (float)Math.Round(x * changeRate + widthOffset),
             (float)Math.Round(y * changeRate),

@@ -74,7 +74,7 @@ public class EndingScene : MonoBehaviour
         this.flate.brightness = 0;
         // Runs 64 frames, stepping i by 4. Brightness falls from 32 to about 32 - 252/8.475 ≈ 2.3,
         // one step per frame, before the music switches.
-        for (var i = 0; i < 256; i += 04)
+        for (var i = 0; i < 256; i += 4)
         {
             this.flate.brightness = 32 - i / 8.475f;
             yield return new WaitForEndOfFrame();

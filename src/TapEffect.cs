@@ -44,7 +44,7 @@ public class TapEffect : MonoBehaviour
 			yield return new WaitForEndOfFrame();
 		}
 		
-		render.color = new Color32( 255, 255, 255, (byte) 0 );
+		render.color = new Color32( 255, 255, 255, 0 );
 	}
 	
 	/// <summary>

@@ -89,7 +89,7 @@ public class TitleScene : MonoBehaviour
     {
         AdController.Instance.ShowHeaderBanner();
 
-        var message = $"脱出ゲーム {"謎解きにゃんこ11"}\n【iOS】{"https://ios.app.example/"}\n【Android】{"https://android.app.example/"}\n【Win10】{"https://windows.app.example/"}\n#謎解きにゃんこ";
+        var message = $"脱出ゲーム {Constants.APPLICATION_SHORT_NAME}\n【iOS】{"https://ios.app.example/"}\n【Android】{"https://android.app.example/"}\n【Win10】{"https://windows.app.example/"}\n#謎解きにゃんこ";
         // Shares the file saved under persistentDataPath, with any trailing separator trimmed.
         NativeService.Instance.Share(message, string.Empty, $"{Application.persistentDataPath.TrimEnd('/', '\\')}/image.png");
         this.BGMToggles.SetActive(true);
