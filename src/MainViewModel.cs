@@ -674,9 +674,9 @@ public class MainViewModel : ViewModelBase
             yield return new WaitForEndOfFrame();
         }
 
-		grayout.color = new Color32(0, 0, 0, (byte)204);
-        frame.color = new Color32(0, 0, 0, (byte)204);
-		message.color = new Color32(255, 255, 255, (byte)204);
+		grayout.color = new Color32(0, 0, 0, 204);
+        frame.color = new Color32(0, 0, 0, 204);
+		message.color = new Color32(255, 255, 255, 204);
         yesNoButtons.SetActive(showYesNo);
         messageCloseButton.gameObject.SetActive(!showYesNo);
         messageCloseButton.interactable = !showYesNo;
@@ -860,9 +860,6 @@ public class MainViewModel : ViewModelBase
         Sound.PlaySound("whiff");
 
         var tempOriginalPoint = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 5));
-        // Shifts the world point so (-270, 315) becomes the origin with y growing downward, then
-        // scales. Example: world (0, 0) gives (320, ≈373).
-        var tempPoint = new Vector2(tempOriginalPoint.x + 270.0f, 315.0f - tempOriginalPoint.y) * Rate;
 
         var tempHint = Instantiate(tapEffect, tempOriginalPoint, Quaternion.identity);
         Destroy(tempHint, 1.0f);
@@ -870,8 +867,9 @@ public class MainViewModel : ViewModelBase
 
     public void OnTapAreaCliecked() {
         var tempOriginalPoint = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 5));
-        // Same mapping as ShowTapEffect, divided by 1.25 to undo the 1.25 factor used when drawing
-        // the tap-area overlays.
+        // Shifts the world point so (-270, 315) becomes the origin with y growing downward, then
+        // scales, and divides by 1.25 to undo the 1.25 factor used when drawing the tap-area
+        // overlays.
         var tempPoint = new Vector2(tempOriginalPoint.x + 270.0f, 315.0f - tempOriginalPoint.y) * Rate / 1.25f;
 
         var tempHint = Instantiate(tapEffect, tempOriginalPoint, Quaternion.identity);

@@ -131,7 +131,6 @@ public class Zoom01 : SpotBase {
 		get {
 			Data.SeeHint4 = true;
 			var subs = new System.Collections.Generic.List<int>();
-			var state = CurrentState;
 			{
 				if(Data.SolvedPuzzle1) {
 					subs.Add(StateImages.Zoom01_A);
@@ -167,7 +166,6 @@ public class Zoom01 : SpotBase {
 		// IndexOf finds the first equal Rect by value, so two identical rects in one list would
 		// both map to the first index.
 		var idx = tapAres[CurrentState].IndexOf(rect);
-		var state = CurrentState;
 		{
 			switch (idx) {
 				case 1: {
@@ -219,7 +217,6 @@ public class Zoom02 : SpotBase {
 				ViewModels.Main.ConfirmCameraInstruction();
 			}
 			var subs = new System.Collections.Generic.List<int>();
-			var state = CurrentState;
 			CurrentSubImages = subs;
 			return StateImages.Zoom02;
 		}
@@ -248,7 +245,6 @@ public class Zoom03 : SpotBase {
 	public override int CurrentImageIndex {
 		get {
 			var subs = new System.Collections.Generic.List<int>();
-			var state = CurrentState;
 			{
 				if(Data.SolvedPuzzle1) {
 					subs.Add(StateImages.Zoom03_A);
@@ -264,8 +260,6 @@ public class Zoom03 : SpotBase {
 		if(rect == default(UnityEngine.Rect)) {
 			return false;
 		}
-		var idx = tapAres[CurrentState].IndexOf(rect);
-		var state = CurrentState;
 		{
 			// After puzzle 1 is solved the tap is reported as unhandled, so the caller can treat
 			// it as a miss.
@@ -300,7 +294,6 @@ public class Zoom04 : SpotBase {
 		get {
 			Data.SeeHint1 = true;
 			var subs = new System.Collections.Generic.List<int>();
-			var state = CurrentState;
 			CurrentSubImages = subs;
 			return StateImages.Zoom04;
 		}
@@ -331,7 +324,6 @@ public class Zoom05 : SpotBase {
 	public override int CurrentImageIndex {
 		get {
 			var subs = new System.Collections.Generic.List<int>();
-			var state = CurrentState;
 			{
 				if(Data.SolvedPuzzle2) {
 					subs.Add(StateImages.Zoom05_A);
@@ -351,7 +343,6 @@ public class Zoom05 : SpotBase {
 			return false;
 		}
 		var idx = tapAres[CurrentState].IndexOf(rect);
-		var state = CurrentState;
 		{
 			switch (idx) {
 				case 1: {
@@ -394,7 +385,6 @@ public class Zoom06 : SpotBase {
 	public override int CurrentImageIndex {
 		get {
 			var subs = new System.Collections.Generic.List<int>();
-			var state = CurrentState;
 			{
 				if(Data.SolvedPuzzle2) {
 					subs.Add(StateImages.Zoom06_A);
@@ -410,8 +400,6 @@ public class Zoom06 : SpotBase {
 		if(rect == default(UnityEngine.Rect)) {
 			return false;
 		}
-		var idx = tapAres[CurrentState].IndexOf(rect);
-		var state = CurrentState;
 		{
 			if(!Data.SolvedPuzzle2) {
 				ViewModels.Main.CurrentPuzzle = 2;
@@ -698,7 +686,6 @@ public class Zoom10 : SpotBase {
 			Data.SeeHint5 = true;
 			Data.SeeHint6 = true;
 			var subs = new System.Collections.Generic.List<int>();
-			var state = CurrentState;
 			CurrentSubImages = subs;
 			return StateImages.Zoom10;
 		}
@@ -710,7 +697,6 @@ public class Zoom10 : SpotBase {
 			return false;
 		}
 		var idx = tapAres[CurrentState].IndexOf(rect);
-		var state = CurrentState;
 		{
 			// Index 0 leads to Zoom11, index 1 to Zoom12.
 			switch (idx) {
@@ -743,7 +729,6 @@ public class Zoom11 : SpotBase {
 		get {
 			Data.SeeHint5 = true;
 			var subs = new System.Collections.Generic.List<int>();
-			var state = CurrentState;
 			CurrentSubImages = subs;
 			return StateImages.Zoom11;
 		}
@@ -766,7 +751,6 @@ public class Zoom12 : SpotBase {
 		get {
 			Data.SeeHint6 = true;
 			var subs = new System.Collections.Generic.List<int>();
-			var state = CurrentState;
 			CurrentSubImages = subs;
 			return StateImages.Zoom12;
 		}
@@ -789,7 +773,6 @@ public class Zoom13 : SpotBase {
 		get {
 			Data.SeeHint3 = true;
 			var subs = new System.Collections.Generic.List<int>();
-			var state = CurrentState;
 			CurrentSubImages = subs;
 			return StateImages.Zoom13;
 		}
@@ -821,7 +804,6 @@ public class Zoom14 : SpotBase {
 	public override int CurrentImageIndex {
 		get {
 			var subs = new System.Collections.Generic.List<int>();
-			var state = CurrentState;
 			{
 				if(Data.SolvedPuzzle7) {
 					if(Data.GetItem1) {
@@ -869,7 +851,6 @@ public class Zoom14 : SpotBase {
 			return false;
 		}
 		var idx = tapAres[CurrentState].IndexOf(rect);
-		var state = CurrentState;
 		{
 			// Index 0 leads to Zoom16, index 1 to Zoom17, index 2 to Zoom15.
 			switch (idx) {

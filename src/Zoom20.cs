@@ -58,7 +58,6 @@ public partial class Zoom20 : SpotBase
         var ares = this.tapAres[CurrentState].FirstOrDefault(r => r.x <= point.x && point.x - r.x <= r.width && r.y <= point.y && point.y - r.y <= r.height);
         // タップされていない場合
         if (ares == default) { return false; }
-        var index = this.tapAres[CurrentState].IndexOf(ares);
 
         // ゾーンで状態を返す
         switch (CurrentState)

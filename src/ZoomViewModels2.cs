@@ -25,7 +25,6 @@ public class Zoom30 : SpotBase {
 		get
 		{
 			var subImages = new List<int>(){};	
-			var state = CurrentState;
 
 			// Reading this image index while the blind is open also marks hint 7 as seen, so
 			// simply viewing the spot has a side effect.
@@ -73,7 +72,6 @@ public class Zoom31 : SpotBase {
 		get
 		{
 			var subImages = new List<int>(){};	
-			var state = CurrentState;
 
 			if( Data.SolvedPuzzle11 )
 				subImages.Add( StateImages.Zoom31_A) ;
@@ -151,7 +149,6 @@ public class Zoom32 : SpotBase {
 		get
 		{
 			var subImages = new List<int>(){};	
-			var state = CurrentState;
 			CurrentSubImages = subImages;
 
 			return StateImages.Zoom32;
@@ -190,7 +187,6 @@ public class Zoom33 : SpotBase {
 		get
 		{
 			var subImages = new List<int>(){};	
-			var state = CurrentState;
 
 			// The open-blind overlay takes priority over the raised-switch overlay; only one is
 			// ever added.
@@ -220,8 +216,6 @@ public class Zoom33 : SpotBase {
 
 		var r = tapAres[CurrentState].FirstOrDefault( r => r.x <= point.x && point.x - r.x <= r.width && r.y <= point.y && point.y - r.y <= r.height );
 		if( r == default(Rect))return false;
-
-		int index = tapAres[CurrentState].IndexOf( r );
 
 		// Reads the owned-item slot before checking IsItemSelected, so SelectItemIndex must be a
 		// valid index into OwnItemIndexs even with nothing selected.
@@ -299,7 +293,6 @@ public class Zoom34 : SpotBase {
 		get
 		{
 			var subImages = new List<int>(){};
-			var state = CurrentState;
 			CurrentSubImages = subImages;
 
 			return StateImages.Zoom34;
@@ -335,7 +328,6 @@ public class Zoom35 : SpotBase {
 		{
 			Data.SeeHint13 = true;
 			var subImages = new List<int>(){};	
-			var state = CurrentState;
 			CurrentSubImages = subImages;
 
 			return StateImages.Zoom35;
@@ -387,7 +379,6 @@ public class Zoom36 : SpotBase {
 		{
 			Data.SeeHint13 = true;
 			var subImages = new List<int>(){};	
-			var state = CurrentState;
 			CurrentSubImages = subImages;
 
 			return StateImages.Zoom36;
@@ -416,7 +407,6 @@ public class Zoom37 : SpotBase {
 		get
 		{
 			var subImages = new List<int>(){};	
-			var state = CurrentState;
 
 			if( Data.SetRus )
 				subImages.Add( StateImages.Zoom37_A) ;
@@ -432,8 +422,6 @@ public class Zoom37 : SpotBase {
 		var r = tapAres[CurrentState].FirstOrDefault( r => r.x <= point.x && point.x - r.x <= r.width && r.y <= point.y && point.y - r.y <= r.height );
 		if( r == default(Rect))return false;
 		
-		int index = tapAres[CurrentState].IndexOf( r );
-
 		// Switches on state, not on the hit index; with a single state any hit opens puzzle 14 if
 		// SetRus is set, else puzzle 13.
 		switch( CurrentState )
@@ -506,8 +494,6 @@ public class Zoom38 : SpotBase {
 		var r = tapAres[CurrentState].FirstOrDefault( r => r.x <= point.x && point.x - r.x <= r.width && r.y <= point.y && point.y - r.y <= r.height );
 		if( r == default(Rect))return false;
 		
-		int index = tapAres[CurrentState].IndexOf( r );
-
 		switch( CurrentState )
 		{
 		case 1://アイテム８入手後
@@ -559,7 +545,6 @@ public class Zoom39 : SpotBase {
 		{
 			Data.SeeHint9 = true;
 			var subImages = new List<int>(){};	
-			var state = CurrentState;
 			CurrentSubImages = subImages;
 			
 			return StateImages.Zoom39;
@@ -610,7 +595,6 @@ public class Zoom40 : SpotBase {
 		{
 			Data.SeeHint8 = true;
 			var subImages = new List<int>(){};	
-			var state = CurrentState;
 			CurrentSubImages = subImages;
 
 			return StateImages.Zoom40;
@@ -648,7 +632,6 @@ public class Zoom41 : SpotBase {
 		{
 			Data.SeeHint9 = true;
 			var subImages = new List<int>(){};	
-			var state = CurrentState;
 			CurrentSubImages = subImages;
 
 			return StateImages.Zoom41;
