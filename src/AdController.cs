@@ -339,8 +339,8 @@ public class AdController : MonoBehaviour
             case AdfurikunMovieRewardUtility.ADF_MovieStatus.kAdfurikunMovieRewardStatusAppClose: // 動画終了
                 {
                     _stopWatch.Stop();
-                    var et = (float)_stopWatch.Elapsed.TotalSeconds;
-                    if (et < 3)
+                    var elapsed = (float)_stopWatch.Elapsed.TotalSeconds;
+                    if (elapsed < 3)
                     {
                         _stopWatch.Start();
                         return;

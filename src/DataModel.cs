@@ -587,18 +587,18 @@ public class DataModel
     private bool[] ToBoolArray(string serialize)
     {
         var stringArray = serialize.Split(',');
-        var intArray = new bool[stringArray.Length];
+        var boolArray = new bool[stringArray.Length];
         try
         {
             for (int i = 0; i < stringArray.Length; i++)
             {
-                intArray[i] = FromInt(int.Parse(stringArray[i]));
+                boolArray[i] = FromInt(int.Parse(stringArray[i]));
             }
         }
         catch (Exception)
         {
         }
-        return intArray;
+        return boolArray;
     }
 
     private string FromBoolArray(bool[] array)

@@ -771,13 +771,13 @@ public class MainViewModel : ViewModelBase
             }
         }
 
-		var temp = Data.OwnItemIndexs.Where(i => i > 0).ToArray();
+		var ownItems = Data.OwnItemIndexs.Where(i => i > 0).ToArray();
 
-		for (var i = 0; i < temp.Count(); i++) {
-			Data.OwnItemIndexs[i] = temp[i];
+		for (var i = 0; i < ownItems.Count(); i++) {
+			Data.OwnItemIndexs[i] = ownItems[i];
 		}
 
-		for (var i = temp.Count(); i < Data.OwnItemIndexs.Length; i++) {
+		for (var i = ownItems.Count(); i < Data.OwnItemIndexs.Length; i++) {
 			Data.OwnItemIndexs[i] = 0;
 		}
 
@@ -859,21 +859,21 @@ public class MainViewModel : ViewModelBase
     public void ShowTapEffect() {
         Sound.PlaySound("whiff");
 
-        var tempOriginalPoint = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 5));
+        var worldPoint = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 5));
 
-        var tempHint = Instantiate(tapEffect, tempOriginalPoint, Quaternion.identity);
-        Destroy(tempHint, 1.0f);
+        var effect = Instantiate(tapEffect, worldPoint, Quaternion.identity);
+        Destroy(effect, 1.0f);
     }
 
     public void OnTapAreaCliecked() {
-        var tempOriginalPoint = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 5));
+        var worldPoint = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 5));
         // Shifts the world point so (-270, 315) becomes the origin with y growing downward, then
         // scales, and divides by 1.25 to undo the 1.25 factor used when drawing the tap-area
         // overlays.
-        var tempPoint = new Vector2(tempOriginalPoint.x + 270.0f, 315.0f - tempOriginalPoint.y) * Rate / 1.25f;
+        var tapPoint = new Vector2(worldPoint.x + 270.0f, 315.0f - worldPoint.y) * Rate / 1.25f;
 
-        var tempHint = Instantiate(tapEffect, tempOriginalPoint, Quaternion.identity);
-        Destroy(tempHint, 1.0f);
+        var effect = Instantiate(tapEffect, worldPoint, Quaternion.identity);
+        Destroy(effect, 1.0f);
 
         // The tap effect is spawned before the lock check, so a tap always shows feedback even
         // while input is locked.
@@ -881,10 +881,10 @@ public class MainViewModel : ViewModelBase
 
         if (!IsItemSelected) {
             // -1 is passed when no item is held, otherwise the item id in the selected slot.
-            if (!CurrentSpot.Tap(tempPoint, -1)) {
+            if (!CurrentSpot.Tap(tapPoint, -1)) {
                 Sound.PlaySound("whiff");
             }
-        } else if (!CurrentSpot.Tap(tempPoint, Data.OwnItemIndexs[SelectItemIndex])) {
+        } else if (!CurrentSpot.Tap(tapPoint, Data.OwnItemIndexs[SelectItemIndex])) {
             Sound.PlaySound("whiff");
         }
     }

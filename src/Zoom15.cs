@@ -98,12 +98,12 @@ public partial class Zoom15 : SpotBase
         // Edges count as inside, and the first matching rect wins. In row 1 the rects overlap at
         // about x 249–254, y 284–372, and a tap there gives index 0. A miss returns default(Rect),
         // so a rect of all zeros could never be hit.
-        var ares = this.tapAres[CurrentState].FirstOrDefault(r => r.x <= point.x && point.x - r.x <= r.width && r.y <= point.y && point.y - r.y <= r.height);
+        var tapArea = this.tapAres[CurrentState].FirstOrDefault(r => r.x <= point.x && point.x - r.x <= r.width && r.y <= point.y && point.y - r.y <= r.height);
         // タップされていない場合
-        if (ares == default) { return false; }
+        if (tapArea == default) { return false; }
         // IndexOf finds the first equal rect, so two equal rects in one row would both give the
         // lower index.
-        var index = this.tapAres[CurrentState].IndexOf(ares);
+        var index = this.tapAres[CurrentState].IndexOf(tapArea);
 
         // 何番目の道具が選ばれているか
         var selectSceneItem = Data.OwnItemIndexs[ViewModels.Main.SelectItemIndex];

@@ -70,10 +70,10 @@ public partial class Zoom16 : SpotBase
 
         // Edges count as inside and the first match wins. The two rects in row 0 overlap at about
         // x 223–373, y 259–303, and a tap there opens the puzzle.
-        var ares = this.tapAres[CurrentState].FirstOrDefault(r => r.x <= point.x && point.x - r.x <= r.width && r.y <= point.y && point.y - r.y <= r.height);
+        var tapArea = this.tapAres[CurrentState].FirstOrDefault(r => r.x <= point.x && point.x - r.x <= r.width && r.y <= point.y && point.y - r.y <= r.height);
         // タップされていない場合
-        if (ares == default) { return false; }
-        var index = this.tapAres[CurrentState].IndexOf(ares);
+        if (tapArea == default) { return false; }
+        var index = this.tapAres[CurrentState].IndexOf(tapArea);
 
         // ゾーンで状態を返す
         switch (CurrentState)

@@ -68,10 +68,10 @@ public partial class Zoom17 : SpotBase
     {
         if (this.isLock) { return false; }
 
-        var ares = this.tapAres[CurrentState].FirstOrDefault(r => r.x <= point.x && point.x - r.x <= r.width && r.y <= point.y && point.y - r.y <= r.height);
+        var tapArea = this.tapAres[CurrentState].FirstOrDefault(r => r.x <= point.x && point.x - r.x <= r.width && r.y <= point.y && point.y - r.y <= r.height);
         // タップされていない場合
-        if (ares == default) { return false; }
-        var index = this.tapAres[CurrentState].IndexOf(ares);
+        if (tapArea == default) { return false; }
+        var index = this.tapAres[CurrentState].IndexOf(tapArea);
 
         // ゾーンで状態を返す
         switch (CurrentState)

@@ -56,10 +56,10 @@ public partial class Zoom18 : SpotBase
     // タップ処理
     public override bool Tap(Vector2 point, int item = -1)
     {
-        var ares = this.tapAres[CurrentState].FirstOrDefault(r => r.x <= point.x && point.x - r.x <= r.width && r.y <= point.y && point.y - r.y <= r.height);
+        var tapArea = this.tapAres[CurrentState].FirstOrDefault(r => r.x <= point.x && point.x - r.x <= r.width && r.y <= point.y && point.y - r.y <= r.height);
         // タップされていない場合
-        if (ares == default) { return false; }
-        var index = this.tapAres[CurrentState].IndexOf(ares);
+        if (tapArea == default) { return false; }
+        var index = this.tapAres[CurrentState].IndexOf(tapArea);
 
         // ゾーンで状態を返す
         switch (CurrentState)

@@ -55,9 +55,9 @@ public partial class Zoom20 : SpotBase
     // タップ時処理
     public override bool Tap(Vector2 point, int item = -1)
     {
-        var ares = this.tapAres[CurrentState].FirstOrDefault(r => r.x <= point.x && point.x - r.x <= r.width && r.y <= point.y && point.y - r.y <= r.height);
+        var tapArea = this.tapAres[CurrentState].FirstOrDefault(r => r.x <= point.x && point.x - r.x <= r.width && r.y <= point.y && point.y - r.y <= r.height);
         // タップされていない場合
-        if (ares == default) { return false; }
+        if (tapArea == default) { return false; }
 
         // ゾーンで状態を返す
         switch (CurrentState)

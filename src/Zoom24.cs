@@ -45,9 +45,9 @@ public partial class Zoom24 : SpotBase
     public override bool Tap(Vector2 point, int item = -1)
     {
         // Edges count as inside. A hit on the rect always moves to spot 25.
-        var ares = this.tapAres[CurrentState].FirstOrDefault(r => r.x <= point.x && point.x - r.x <= r.width && r.y <= point.y && point.y - r.y <= r.height);
+        var tapArea = this.tapAres[CurrentState].FirstOrDefault(r => r.x <= point.x && point.x - r.x <= r.width && r.y <= point.y && point.y - r.y <= r.height);
         // タップされていない場合
-        if (ares == default) { return false; }
+        if (tapArea == default) { return false; }
 
         // ゾーンで状態を返す
         switch (CurrentState)

@@ -48,12 +48,12 @@ public partial class Zoom28 : SpotBase
 
     public override bool Tap(Vector2 point, int item = -1)
     {
-        var ares = this.tapAres[CurrentState].FirstOrDefault(r => r.x <= point.x && point.x - r.x <= r.width && r.y <= point.y && point.y - r.y <= r.height);
+        var tapArea = this.tapAres[CurrentState].FirstOrDefault(r => r.x <= point.x && point.x - r.x <= r.width && r.y <= point.y && point.y - r.y <= r.height);
         // タップされていない場合
-        if (ares == default) { return false; }
+        if (tapArea == default) { return false; }
 
         // ゾーンで状態を返す
-        var index = this.tapAres[CurrentState].IndexOf(ares);
+        var index = this.tapAres[CurrentState].IndexOf(tapArea);
         // The switch uses the index alone because this scene has one state.
         switch (index)
         {

@@ -40,12 +40,12 @@ public partial class Zoom29 : SpotBase
     public override bool Tap(Vector2 point, int item = -1)
     {
         // Edges count as inside. A miss returns default(Rect) and is ignored.
-        var ares = this.tapAres[CurrentState].FirstOrDefault(r => r.x <= point.x && point.x - r.x <= r.width && r.y <= point.y && point.y - r.y <= r.height);
+        var tapArea = this.tapAres[CurrentState].FirstOrDefault(r => r.x <= point.x && point.x - r.x <= r.width && r.y <= point.y && point.y - r.y <= r.height);
         // タップされていない場合
-        if (ares == default) { return false; }
+        if (tapArea == default) { return false; }
 
         // ゾーンで状態を返す
-        var index = this.tapAres[CurrentState].IndexOf(ares);
+        var index = this.tapAres[CurrentState].IndexOf(tapArea);
         // Every hit goes to spot 30, so the index only matters if more rects are added.
         switch (index)
         {
